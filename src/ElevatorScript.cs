@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public interface Velocitor
-{
-    // The velocity that the player will inherit when jumping off this object
-    Vector3 GetVelocity();
-}
-
 /// <summary>
 /// Moves back and forth along the positions: for 3 points, curridx runs 0..3, and index 3 maps back
 /// to point 1.

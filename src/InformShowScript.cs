@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public interface InformShow
-{
-    void Show();
-}
-
 public class InformShowScript : MonoBehaviour, InformShow
 {
     public float lastinformed;

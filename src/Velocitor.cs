@@ -4,5 +4,6 @@ using UnityEngine;
 /// Per-step displacement of a moving platform, added to a standing player's position.
 /// </summary>
 public interface Velocitor {
+    // The velocity that the player will inherit when jumping off this object
     Vector3 GetVelocity();
 }
