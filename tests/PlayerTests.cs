@@ -7,9 +7,9 @@ public class PlayerTests
     public void PlayersWalkJumpAndLand()
     {
         Host.Fresh();
-        Host.Box("Ground", 0, 0, 40, 1);
-        PlayerScript2 walker = Host.Player(0, 0, 0.95f, Host.Keys0);
-        PlayerScript2 jumper = Host.Player(1, 3, 0.95f, Host.Keys1);
+        Scenes.Box("Ground", 0, 0, 40, 1);
+        PlayerScript2 walker = Scenes.Player(0, 0, 0.95f, Scenes.Keys0);
+        PlayerScript2 jumper = Scenes.Player(1, 3, 0.95f, Scenes.Keys1);
         PlayerLoop.Step(5);
 
         Input.Press(KeyCode.RightArrow);
