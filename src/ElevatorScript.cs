@@ -41,6 +41,7 @@ public class ElevatorScript : MonoBehaviour, Velocitor
 
     private void FixedUpdate()
     {
+        lastmove = Vector3.zero;
         if (positions.Count < 2) return;
         if (!nextPoint) return;
 
@@ -84,6 +85,7 @@ public class ElevatorScript : MonoBehaviour, Velocitor
                 }
 
                 currentDelay = delayBeforeMove;
+                if (delayBeforeMove > 0f) nextPoint = false;
             }
         }
     }
@@ -93,7 +95,6 @@ public class ElevatorScript : MonoBehaviour, Velocitor
         if (currentDelay > 0f)
         {
             currentDelay -= Time.deltaTime;
-            // nextPoint is never cleared in the shown code, so the delay does not pause movement.
             if (currentDelay <= 0f) nextPoint = true;
         }
     }
