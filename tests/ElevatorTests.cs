@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,5 +34,47 @@ public class ElevatorTests
         PlayerLoop.Step(20);
         Assert.True(e.transform.position.x < x - 0.1f);
         Assert.Equal(-0.02f, e.GetVelocity().x, 4);
+    }
+
+    [Fact]
+    public void ButtonPressedByAPlayerSwitchesItsElevatorsOn()
+    {
+        Host.Fresh();
+        ElevatorScript e = Elevator(0, 0, 2);
+        GameObject button = Scenes.Box("Button", 5, 1, 0.5f, 0.5f, "Default");
+        button.GetComponent<BoxCollider2D>().isTrigger = true;
+        button.AddComponent<SpriteRenderer>();
+        EnableElevatorsScript b = button.AddComponent<EnableElevatorsScript>();
+        b.pressed = new Sprite();
+        b.elevators = new[] { e.gameObject };
+        Scenes.Box("Ground", 5, 0, 4, 1);
+        Scenes.Player(0, 4, 0.95f, Scenes.Keys0);
+        PlayerLoop.Step(20);
+        Assert.Equal(0, e.transform.position.x);
+
+        Host.Hold(KeyCode.RightArrow, 40);
+        PlayerLoop.Step(10);
+        Assert.Same(b.pressed, button.GetComponent<SpriteRenderer>().sprite);
+        Assert.True(e.transform.position.x > 0.1f);
+        Assert.Equal(0.02f, e.GetVelocity().x, 4);
+    }
+
+    [Fact]
+    public void ThreePointsRunThereAndBackAndRoundAgain()
+    {
+        Host.Fresh();
+        ElevatorScript e = Elevator(0.1f, 0, 2, 4);
+        e.enab = true;
+        List<float> stops = new List<float>();
+        float last = float.NaN;
+        for (int i = 0; i < 700; i++)
+        {
+            PlayerLoop.Step();
+            float x = e.transform.position.x;
+            if (x == last && (stops.Count == 0 || stops[^1] != Mathf.Round(x))) stops.Add(Mathf.Round(x));
+            last = x;
+        }
+
+        Assert.Equal(new float[] { 0, 2, 4, 2, 0, 2, 4 }, stops.Take(7));
     }
 }
