@@ -70,7 +70,6 @@ namespace UnityEngine
         public static Vector3 operator *(float f, Vector3 a) => a * f;
         public static Vector3 operator /(Vector3 a, float f) => new Vector3(a.x / f, a.y / f, a.z / f);
 
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Color
