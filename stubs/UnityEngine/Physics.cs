@@ -62,17 +62,18 @@ namespace UnityEngine
     {
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
-        static List<BoxCollider2D> Boxes() =>
-            GameObject.all.Where(g => g.live).SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(b => b.enabled).ToList();
+        // The enabled boxes of active objects on the layers in the mask (all layers by default).
+        static List<BoxCollider2D> Boxes(int layerMask = -1) =>
+            GameObject.all.Where(g => g.live && (layerMask & (1 << g.layer)) != 0)
+                .SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(b => b.enabled).ToList();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             Vector2 d = direction.normalized;
             RaycastHit2D best = default;
             float bestT = float.MaxValue;
-            foreach (BoxCollider2D b in Boxes())
+            foreach (BoxCollider2D b in Boxes(layerMask))
             {
-                if ((layerMask & (1 << b.gameObject.layer)) == 0) continue;
                 Vector2 min = b.min, max = b.max;
                 float enter = 0, exit = distance;
                 Vector2 normal = -d;
@@ -102,9 +103,8 @@ namespace UnityEngine
         }
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
-            Boxes().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0 &&
-                               Vector2.Distance(point, new Vector2(Mathf.Clamp(point.x, b.min.x, b.max.x), Mathf.Clamp(point.y, b.min.y, b.max.y))) <= radius)
-                   .ToArray();
+            Boxes(layerMask).Where(b => Vector2.Distance(point, new Vector2(Mathf.Clamp(point.x, b.min.x, b.max.x), Mathf.Clamp(point.y, b.min.y, b.max.y))) <= radius)
+                .ToArray();
 
         // The physics step of the frame loop: moves the bodies, pushes them out of what they may not
         // enter, then tells the scripts what touches.
