@@ -85,9 +85,9 @@ public class MusicPlayerScript : MonoBehaviour
             lastplayed = Time.time;
 
             int generated = UnityEngine.Random.Range(0, notes.Length);
-            // Usually steps to a neighbouring note, otherwise skips by two. With fewer notes than
-            // such a neighbour needs, the loop never ends.
-            if (lastnoteidx != -1 && UnityEngine.Random.Range(0, 3) != 0)
+            // Usually steps to a neighbouring note, otherwise skips by two; where no note lies two
+            // away, it steps to a neighbour.
+            if (lastnoteidx != -1 && (UnityEngine.Random.Range(0, 3) != 0 || (lastnoteidx < 2 && lastnoteidx + 2 >= notes.Length)))
             {
                 while (Mathf.Abs(generated - lastnoteidx) != 1)
                     generated = UnityEngine.Random.Range(0, notes.Length);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -10,18 +11,19 @@ public class AudioTests
     {
         Host.Fresh();
         UnityEngine.Random.InitState(3);
-        foreach (int waittype in new[] { 0, 1 })
+        // The last: three notes, where none lies two away from the middle one.
+        foreach ((int waittype, string[] scale) in new[] { (0, new[] { "C", "D", "E", "F", "G" }), (1, new[] { "C", "D", "E", "F", "G" }), (0, new[] { "C", "D", "E" }) })
         {
             GameObject g = new GameObject("Music");
             AudioSource speaker = g.AddComponent<AudioSource>();
             MusicPlayerScript music = g.AddComponent<MusicPlayerScript>();
-            music.notes = new[] { "C", "D", "E", "F", "G" };
+            music.notes = scale;
             music.phrasings = new[] { "soft", "hard" };
             music.instrument = "piano";
             music.waittype = waittype;
             PlayerLoop.Step();
             music.PlayThisMany(3);
-            PlayerLoop.Step(100);
+            Assert.True(Task.Run(() => PlayerLoop.Step(100)).Wait(5000));
 
             Assert.Contains(speaker.played.Count, waittype == 0 ? new[] { 3, 4, 5 } : new[] { 4, 5, 6 });
             string[][] paths = speaker.played.Select(c => c.name.Split('/')).ToArray();
