@@ -73,7 +73,7 @@ public class PlayerScript : MonoBehaviour
             // Gravity is off while rising, and the jump moves the body by hand.
             GetComponent<Rigidbody2D>().gravityScale = 0;
         }
-        if (Input.GetKeyUp(keys[2]) && !freefall)
+        if (Input.GetKeyUp(keys[2]) && jumping)
         {
             CancelJump();
         }

@@ -120,7 +120,7 @@ public class PlayerScript2 : MonoBehaviour {
             }
             
             // Releasing jump early cuts the jump short by switching to free fall.
-            if(Input.GetKeyUp(keys[2]) && !freefall) {
+            if(Input.GetKeyUp(keys[2]) && jumping) {
                 FreeFall();
             }
 
