@@ -11,11 +11,11 @@ public class ShowerScript : MonoBehaviour {
     public float myRadius;
 
     public void Awake() {
-        myLay = (LayerMask) (1 << LayerMask.NameToLayer(myLayer));
+        myLay = 1 << LayerMask.NameToLayer(myLayer);
     }
 
     public void FixedUpdate() {
-        Collider2D[] colls = Physics2D.OverlapCircleAll(transform.position, myRadius, (int) myLay);
+        Collider2D[] colls = Physics2D.OverlapCircleAll(transform.position, myRadius, myLay);
 
         foreach(Collider2D c in colls) {
             InformShow target = null;
