@@ -69,10 +69,10 @@ public class MusicPlayerScript : MonoBehaviour
         return notes[note];
     }
 
-    private AudioClip GetClip(string basse, string notte, string typpe)
+    private AudioClip GetClip(string instrument, string note, string phrasing)
     {
         // Loads from Resources at "sounds/<instrument>/<note>/<phrasing>".
-        return Resources.Load<AudioClip>("sounds/" + basse + "/" + notte + "/" + typpe);
+        return Resources.Load<AudioClip>("sounds/" + instrument + "/" + note + "/" + phrasing);
     }
 
     public void Update()
