@@ -29,7 +29,7 @@ public class PlayerScript2 : MonoBehaviour {
     private List<float> lastys;
     private bool leftground;
     private bool rightground;
-    private Animator aniharva;
+    private Animator animator;
     private bool gotsthemanims;
     private GameObject freefallbound;
     private bool dead;
@@ -49,7 +49,7 @@ public class PlayerScript2 : MonoBehaviour {
         touchtime = Time.time;
         Animator[] anis = transform.GetComponentsInChildren<Animator>();
         if(anis.Length == 1) {
-            aniharva = anis[0];
+            animator = anis[0];
             gotsthemanims = true;
         }
     }
@@ -279,17 +279,17 @@ public class PlayerScript2 : MonoBehaviour {
             if(gotsthemanims) {
                 // downingnorm is normalised to about -1..1; below 0.07 in magnitude the player
                 // counts as grounded for animation.
-                aniharva.SetBool("inAir", !currentlyonground && Mathf.Abs(downingnorm) > 0.07f );
+                animator.SetBool("inAir", !currentlyonground && Mathf.Abs(downingnorm) > 0.07f );
                 inair = !currentlyonground && Mathf.Abs(downingnorm) > 0.07f;
-                if(!freefall && !jumping) aniharva.SetFloat("xSpeed", lastactualxspeed);
-                else aniharva.SetFloat("xSpeed", dir);
+                if(!freefall && !jumping) animator.SetFloat("xSpeed", lastactualxspeed);
+                else animator.SetFloat("xSpeed", dir);
                 
                 if(Mathf.Abs(downingnorm) > 0.07f) {
                     float toset = downingnorm;
                     if(toset > 0) toset = 1;
-                    aniharva.SetFloat("ySpeed", toset);
+                    animator.SetFloat("ySpeed", toset);
                 }
-                else aniharva.SetFloat("ySpeed", 0);
+                else animator.SetFloat("ySpeed", 0);
             }
         }
     }
