@@ -302,10 +302,7 @@ public class PlayerScript2 : MonoBehaviour {
 
         foreach(Vector3 v in dirs) rayes.Add(Physics2D.Raycast(transform.position, v, 0.5f,  (1<<LayerMask.NameToLayer("Ground"))));
 
-        string tmp ="";
-
         foreach(RaycastHit2D h in rayes) { 
-            tmp += h.normal.ToString() + "\t";
             if(!h) continue;
             // Normals less than 60° from straight up are walls or ceilings and cannot be stood on.
             if(Vector2.Dot(h.normal, Vector2.up) < 0.5f) continue; //ei ole sellainen pinta, minkä päällä voi seisoa
