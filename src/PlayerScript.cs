@@ -107,7 +107,7 @@ public class PlayerScript : MonoBehaviour
             }
             else
             {
-                // Each step rises 0.2/(1+2*jumpmoved): 0.2, then about 0.14, then 0.09, so the
+                // Each step rises 0.2/(1+2*jumpmoved): 0.2, then about 0.14, then 0.11, so the
                 // rise slows; after 0.5 s the jump ends.
                 if (jumpmoved < 20f)
                 {

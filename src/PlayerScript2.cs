@@ -248,7 +248,7 @@ public class PlayerScript2 : MonoBehaviour {
                     if(jumpmoved < 40f) {
                         float jump_power = 0.2f; //base jump power
                         // Rise per step shrinks linearly: 0.0909 at the start,
-                        // 0.0909*(1-0.8)=0.018 after 10 steps.
+                        // 0.0909*(1-0.16)=0.076 after 10 steps.
                         summ = jump_power/ 2.2f * (1 - jumpmoved * 0.08f);
                         downingnorm = summ / (jump_power/2.2f);
                         GetComponent<Rigidbody2D>().MovePosition(transform.position + Vector3.up * summ + lastmovevector * Vector3.right* 0.01f);
